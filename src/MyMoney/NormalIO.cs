@@ -170,7 +170,7 @@ namespace MyMoney
             };
 
             // 构建树节点
-            SqlProc.SqlTool.BuildTree(cnnString, treeviw);
+            SqlProc.SqlTool.BuildTree(treeviw, cnnString);
 
             // 显示窗体控件
             SplitContainer split = new SplitContainer();
