@@ -116,9 +116,11 @@ namespace MyMoney
         private void comboBox_Category_TextChanged(object sender, EventArgs e)
         {
             comboBox_Class.Text = null;
-            // Class choices are limited to the chosen Category. Clearing Class also fires its
-            // TextChanged, which refreshes the Item list in turn.
+            // Class choices are limited to the chosen Category. Clearing Class does not always fire
+            // its TextChanged (Mono's ComboBox can take a new list's first item silently), so the
+            // Item list is refreshed here for the Class now shown.
             comboBox_Class.DataSource = (from d in _normal where d.Category == comboBox_Category.Text select d.Class).Distinct().OrderByDescending(d => _normal.Where(dd => dd.Class == d && dd.Category == comboBox_Category.Text).Select(dd => dd.AppendedTime).Max());
+            comboBox_Class_TextChanged(sender, e);
         }
 
         private void comboBox_Class_TextChanged(object sender, EventArgs e)
@@ -167,7 +169,7 @@ namespace MyMoney
                 comboBox_Class.SelectedItem = dataGridView_Day[1, curRowIndex].Value;
                 comboBox_Item.SelectedItem = dataGridView_Day[2, curRowIndex].Value;
                 calInput_Price.Text = dataGridView_Day[3, curRowIndex].Value.ToString().Split()[0];
-                comboBox_PriceUnit.SelectedItem = dataGridView_Day[3, curRowIndex].Value.ToString().Split()[1];
+                comboBox_PriceUnit.SelectedItem = dataGridView_Day[5, curRowIndex].Value.ToString().Split()[1];
                 calInput_Quantity.Text = dataGridView_Day[4, curRowIndex].Value.ToString().Split()[0];
                 comboBox_QuantityUnit.SelectedItem = dataGridView_Day[4, curRowIndex].Value.ToString().Split()[1];
                 calInput_Amount.Text = dataGridView_Day[5, curRowIndex].Value.ToString().Split()[0];
