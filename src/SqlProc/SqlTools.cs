@@ -13,10 +13,12 @@ namespace SqlProc {
 
 	/// <summary>
 	/// Every helper opens its own connection through dbFactory, so reassigning dbFactory switches
-	/// the provider for all of them except TextQuery_OleDb.
+	/// the provider for all of them except TextQuery_OleDb. Where the framework has no OLE DB
+	/// (under Mono OleDbFactory.Instance is null, and System.Data.OleDb can't be mapped in a
+	/// config file), the provider that the config file registers as SqlProc.OleDb serves.
 	/// </summary>
 	public static class SqlTool {
-		public static DbProviderFactory dbFactory = OleDbFactory.Instance;
+		public static DbProviderFactory dbFactory = OleDbFactory.Instance ?? DbProviderFactories.GetFactory("SqlProc.OleDb");
 		public enum QueryType { Schema, Table, SQL };
 			
 		public static void BuildTree(TreeView tv, string cnnString) {

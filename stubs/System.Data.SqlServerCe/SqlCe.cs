@@ -70,6 +70,39 @@ namespace System.Data.SqlServerCe {
 			return new SqlCeTransaction(this, Inner.BeginTransaction());
 		}
 		protected override DbCommand CreateDbCommand() { return new SqlCeCommand { Connection = this }; }
+
+		public override DataTable GetSchema() { return Inner.GetSchema(); }
+		public override DataTable GetSchema(string collectionName) { return GetSchema(collectionName, null); }
+
+		/// <summary>
+		/// Tables, DataTypes and Columns in the shapes of the OLE DB provider, derived from SQLite's
+		/// own: table types in capitals; each type with a NativeDataType code, its row's index; a
+		/// column's DATA_TYPE as the code of its type. Other collections are SQLite's as they are.
+		/// </summary>
+		public override DataTable GetSchema(string collectionName, string[] restrictionValues) {
+			var schema = Inner.GetSchema(collectionName, restrictionValues);
+			switch( collectionName.ToUpperInvariant() ) {
+				case "TABLES":
+					foreach( DataRow row in schema.Rows )
+						row["TABLE_TYPE"] = ((string)row["TABLE_TYPE"]).ToUpperInvariant();
+					break;
+				case "DATATYPES":
+					schema.Columns.Add("NativeDataType", typeof(short));
+					for( short code = 0; code < schema.Rows.Count; code++ )
+						schema.Rows[code]["NativeDataType"] = code;
+					break;
+				case "COLUMNS":
+					var codes = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+					foreach( DataRow type in GetSchema("DataTypes").Rows )
+						codes[(string)type["TypeName"]] = (short)type["NativeDataType"];
+					schema.Columns["DATA_TYPE"].ColumnName = "TYPE_NAME";
+					schema.Columns.Add("DATA_TYPE", typeof(int));
+					foreach( DataRow row in schema.Rows )
+						row["DATA_TYPE"] = codes[(string)row["TYPE_NAME"]];
+					break;
+			}
+			return schema;
+		}
 		protected override void Dispose(bool disposing) {
 			if( disposing ) Inner.Dispose();
 			base.Dispose(disposing);

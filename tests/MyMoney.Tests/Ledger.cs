@@ -61,8 +61,21 @@ namespace MyMoney.Tests
         public void ClickRow(int row)
         {
             var cell = Grid.GetCellDisplayRectangle(0, row, false);
-            typeof(DataGridView).GetMethod("OnMouseDown", Member).Invoke(Grid,
-                new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+            Raise(Grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
+        }
+
+        /// <summary> Hands a control an event through its protected On… method, as the user's input would.</summary>
+        public static void Raise(Control control, string method, EventArgs e)
+        {
+            control.GetType().GetMethod(method, Member, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+
+        /// <summary> The windows that the action opens, besides those already open.</summary>
+        public static List<Form> Opened(Action action)
+        {
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            action();
+            return Application.OpenForms.Cast<Form>().Except(before).ToList();
         }
 
         public string[] Row(int row)
@@ -89,9 +102,10 @@ namespace MyMoney.Tests
     }
 
     /// <summary>
-    /// Answers, in turn, the modal dialogs that an action opens, as a user would: a file dialog
-    /// gets a path typed and Open pressed, a message box has the button of that text pressed.
-    /// Returns each dialog's message (a message box's text, a file dialog's title).
+    /// Answers, in turn, the modal dialogs that an action opens, as a user would: "text|Button"
+    /// types the text into the dialog's focused field (a file dialog's file name, an input box)
+    /// and presses the button; "Button" only presses it. A dialog beyond the answers is closed.
+    /// Returns each dialog's message (a message box's text, another dialog's title).
     /// </summary>
     internal static class Dialogs
     {
@@ -106,14 +120,16 @@ namespace MyMoney.Tests
                 answered = dialog;
                 var message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 messages.Add(message != null ? (string)message.GetValue(dialog) : dialog.Text);
-                string answer = answers[messages.Count - 1];
-                var controls = Controls(dialog).ToList();
-                if (message == null)
+                if (messages.Count > answers.Length)
                 {
-                    controls.OfType<ComboBox>().First(c => c.Focused).Text = answer;
-                    answer = "Open";
+                    dialog.Close();
+                    return;
                 }
-                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                var answer = answers[messages.Count - 1].Split('|');
+                var controls = Controls(dialog).ToList();
+                if (answer.Length == 2)
+                    controls.First(c => c.Focused && (c is ComboBox || c is TextBoxBase)).Text = answer[0];
+                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer.Last()).PerformClick();
             };
             Application.Idle += idle;
             try { action(); }

@@ -202,10 +202,10 @@ namespace MyMoney.Tests
                 ledger.Pick(Day);
                 ledger.Append("Food", "12");
                 var import = ledger.Get<ToolStripMenuItem>("fileToolStripMenuItem_Import");
-                Dialogs.Answer(import.PerformClick, other, "No");
+                Dialogs.Answer(import.PerformClick, other + "|Open", "No");
                 Assert.Equal(new[] { "Food" }, ledger.Column(0));
 
-                var messages = Dialogs.Answer(import.PerformClick, other, "Yes", "OK");
+                var messages = Dialogs.Answer(import.PerformClick, other + "|Open", "Yes", "OK");
                 Assert.Equal("Success!", messages[2]);
                 Assert.Equal(new[] { "Food", "Gift" }, ledger.Column(0));
             }

@@ -18,5 +18,14 @@ namespace MyMoney.Properties {
 			get { return (StringCollection)this["QueryText"]; }
 			set { this["QueryText"] = value; }
 		}
+
+		/// <summary>
+		/// Mono saves only the settings that were assigned, not a collection changed in place, as
+		/// the SQL window changes QueryText; so it is assigned again before saving.
+		/// </summary>
+		public override void Save() {
+			this["QueryText"] = this["QueryText"];
+			base.Save();
+		}
 	}
 }
