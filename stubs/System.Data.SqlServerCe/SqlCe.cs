@@ -10,7 +10,7 @@ namespace System.Data.SqlServerCe {
 	using System.Text.RegularExpressions;
 	using Mono.Data.Sqlite;
 
-	/// <summary> Registered in App.config as System.Data.SqlServerCe.3.5 and as System.Data.OleDb.</summary>
+	/// <summary> Registered in App.config as System.Data.SqlServerCe.3.5 and as SqlProc.OleDb.</summary>
 	public sealed class SqlCeProviderFactory : DbProviderFactory {
 		public static readonly SqlCeProviderFactory Instance = new SqlCeProviderFactory();
 
@@ -134,7 +134,7 @@ namespace System.Data.SqlServerCe {
 
 		public override string CommandText { get; set; }
 		/// <summary> TableDirect: CommandText is a table name and the whole table comes back.</summary>
-		public override CommandType CommandType { get; set; }
+		public override CommandType CommandType { get; set; } = CommandType.Text;
 		public override int CommandTimeout { get { return inner.CommandTimeout; } set { inner.CommandTimeout = value; } }
 		public override bool DesignTimeVisible { get; set; }
 		public override UpdateRowSource UpdatedRowSource { get; set; }
