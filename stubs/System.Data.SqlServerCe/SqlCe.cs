@@ -196,7 +196,16 @@ namespace System.Data.SqlServerCe {
 		public override DateTime GetDateTime(int ordinal) { return inner.GetDateTime(ordinal); }
 		public override decimal GetDecimal(int ordinal) { return inner.GetDecimal(ordinal); }
 		public override double GetDouble(int ordinal) { return inner.GetDouble(ordinal); }
-		public override Type GetFieldType(int ordinal) { return inner.GetFieldType(ordinal); }
+		/// <summary>
+		/// A column with no declared type (an aggregate, an expression) takes from Mono.Data.Sqlite
+		/// the type of its first row's value, so a whole first value would make a DataTable cut the
+		/// fractions of every later row. SQL Server Compact types such a number by its expression,
+		/// as a decimal for money's arithmetic, so each row keeps its own value.
+		/// </summary>
+		public override Type GetFieldType(int ordinal) {
+			var type = inner.GetFieldType(ordinal);
+			return GetDataTypeName(ordinal) == "" && (type == typeof(long) || type == typeof(double)) ? typeof(decimal) : type;
+		}
 		public override float GetFloat(int ordinal) { return inner.GetFloat(ordinal); }
 		public override Guid GetGuid(int ordinal) { return inner.GetGuid(ordinal); }
 		public override short GetInt16(int ordinal) { return inner.GetInt16(ordinal); }

@@ -36,16 +36,25 @@ namespace MyMoney.Tests
             using (var ledger = new Ledger(folder))
             {
                 ledger.Pick(Day);
-                ledger.Append("Food", "12");
+                ledger.Append("Food", "800");
+                ledger.Append("Rent", "750.5");
                 var menu = ledger.Get<ToolStripMenuItem>("queryToolStripMenuItem");
                 var entries = (ToolStripMenuItem)menu.DropDownItems[3];
                 Assert.Equal(new[] { "Outgo by Category", "Income by Category", "", "Entries" }, menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
                 Assert.IsType<ToolStripSeparator>(menu.DropDownItems[2]);
                 Assert.Equal(new[] { "Latest 20", "By Person" }, entries.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 
-                var titles = Dialogs.Answer(() => Assert.StartsWith("1 ( SELECT Category", Title((ToolStripMenuItem)menu.DropDownItems[0])));
+                var titles = Dialogs.Answer(() =>
+                {
+                    // A computed column keeps each row's own value after a whole first row.
+                    var outgo = Ledger.Opened(((ToolStripMenuItem)menu.DropDownItems[0]).PerformClick).Single();
+                    var grid = outgo.Controls.OfType<DataGridView>().Single();
+                    Assert.StartsWith("2 ( SELECT Category", outgo.Text);
+                    Assert.Equal(new object[] { "800", "750.5" }, new[] { grid[1, 0].FormattedValue, grid[1, 1].FormattedValue });
+                    outgo.Close();
+                });
                 titles.AddRange(Dialogs.Answer(() => Assert.StartsWith("0 ( SELECT Category", Title((ToolStripMenuItem)menu.DropDownItems[1]))));
-                titles.AddRange(Dialogs.Answer(() => Assert.StartsWith("1 ( SELECT TOP (20)", Title((ToolStripMenuItem)entries.DropDownItems[0]))));
+                titles.AddRange(Dialogs.Answer(() => Assert.StartsWith("2 ( SELECT TOP (20)", Title((ToolStripMenuItem)entries.DropDownItems[0]))));
                 titles.AddRange(Dialogs.Answer(() => Assert.StartsWith("1 ( SELECT Person", Title((ToolStripMenuItem)entries.DropDownItems[1]))));
                 Assert.Empty(titles);
             }
@@ -185,7 +194,7 @@ namespace MyMoney.Tests
                 "SELECT N FROM T -- the first\r\ngo -- end\r\nINSERT INTO T VALUES (2)\nSELECT COUNT(*) AS C FROM T", cnn);
             Assert.Equal(new[] { "SELECT N FROM T", "SELECT COUNT(*) AS C FROM T" }, tables.Select(t => t.TableName));
             Assert.Equal(1, tables[0].Rows[0][0]);
-            Assert.Equal(2L, tables[1].Rows[0][0]);
+            Assert.Equal(2m, tables[1].Rows[0][0]);
         }
 
         [Fact]
