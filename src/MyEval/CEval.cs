@@ -2,6 +2,7 @@ namespace MyEval
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Globalization;
 
 	/// <summary>
 	/// Converts infix text to postfix with an operator stack, then evaluates the postfix with a
@@ -132,8 +133,9 @@ namespace MyEval
 				{
 					if( strNum != "" )
 					{
-						// Convert.ToDecimal parses with the current culture's decimal separator.
-						iStack[++cTop] = Convert.ToDecimal( strNum );
+						// The point is the decimal separator whatever the current culture, since only
+						// digits and '.' reach here.
+						iStack[++cTop] = Convert.ToDecimal( strNum, CultureInfo.InvariantCulture );
 						strNum = "";
 					}
 				}
@@ -142,7 +144,7 @@ namespace MyEval
 				{
 					if( strNum != "" )
 					{
-						iStack[++cTop] = Convert.ToDecimal( strNum );
+						iStack[++cTop] = Convert.ToDecimal( strNum, CultureInfo.InvariantCulture );
 						strNum = "";
 					}
 					decimal iOperand2, iOperand1, iAnswer;
@@ -173,7 +175,7 @@ namespace MyEval
 
 			// End of expression reached, print result if valid
 			if( strNum != "" ) {
-				iStack[++cTop] = Convert.ToDecimal( strNum );
+				iStack[++cTop] = Convert.ToDecimal( strNum, CultureInfo.InvariantCulture );
 				strNum = "";
 			}
 			{

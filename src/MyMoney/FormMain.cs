@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.Linq;
 using System.Data.SqlClient;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -225,10 +226,10 @@ namespace MyMoney
                     {
                         if (sender == calInput_Amount)
                             calInput_Quantity.Text = "1";
-                        calInput_Price.Text = calInput_Amount.Value.ToString();
+                        calInput_Price.Text = calInput_Amount.Value.ToString(CultureInfo.InvariantCulture);
                     }
                     else
-                        calInput_Price.Text = (calInput_Amount.Value / calInput_Quantity.Value).ToString();
+                        calInput_Price.Text = (calInput_Amount.Value / calInput_Quantity.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -239,17 +240,17 @@ namespace MyMoney
                     {
                         if (sender == calInput_Amount)
                         {
-                            calInput_Price.Text = calInput_Amount.Value.ToString();
+                            calInput_Price.Text = calInput_Amount.Value.ToString(CultureInfo.InvariantCulture);
                             cal_last[1] = calInput_Quantity;
                         }
                         calInput_Quantity.Text = "1";
                     }
                     else
-                        calInput_Quantity.Text = (calInput_Amount.Value / calInput_Price.Value).ToString();
+                        calInput_Quantity.Text = (calInput_Amount.Value / calInput_Price.Value).ToString(CultureInfo.InvariantCulture);
                 }
             }
             else
-                calInput_Amount.Text = (calInput_Price.Value * calInput_Quantity.Value).ToString();
+                calInput_Amount.Text = (calInput_Price.Value * calInput_Quantity.Value).ToString(CultureInfo.InvariantCulture);
             // Released only here, so every assignment above runs without triggering further
             // recalculation.
             cal_lock = false;

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -87,6 +89,17 @@ namespace MyMoney.Tests
                 // A zero Price gives the whole Amount at quantity 1.
                 ledger.Fill("calInput_Price", "0", "calInput_Amount", "7");
                 Assert.Equal(new[] { 7m, 1m, 7m }, new[] { price.Value, quantity.Value, amount.Value });
+
+                // Where the decimal separator is a comma, a typed point still reads as one, and
+                // the field worked out is written so that it reads back the same.
+                var culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    ledger.Fill("calInput_Price", "2.5");
+                    Assert.Equal(new[] { 2.5m, 2.8m, 7m }, new[] { price.Value, quantity.Value, amount.Value });
+                }
+                finally { Thread.CurrentThread.CurrentCulture = culture; }
             }
         }
 
