@@ -350,6 +350,8 @@ namespace MyMoney
                 var r = SqlProc.SqlTool.ReaderQuery(
                     "select * from NormalOutgo",
                     _cnnString);
+                // Closing each reader also closes its connection to the old file.
+                using (r)
                 while (r.Read())
                     _db.NormalIO.InsertOnSubmit(new Normal
                     {
@@ -371,6 +373,7 @@ namespace MyMoney
                 r = SqlProc.SqlTool.ReaderQuery(
                     "select * from NormalIncome",
                     _cnnString);
+                using (r)
                 while (r.Read())
                     _db.NormalIO.InsertOnSubmit(new Normal
                     {
