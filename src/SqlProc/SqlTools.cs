@@ -8,6 +8,7 @@ namespace SqlProc {
 	using System.Data.Common;
 	using System.Drawing;
 	using System.IO;
+	using System.Text.RegularExpressions;
 	using System.Windows.Forms;
 
 
@@ -190,7 +191,14 @@ namespace SqlProc {
 			var cmd = dbFactory.CreateCommand();
 			cmd.Connection = conn;
 			cmd.CommandText = queryString;
-			return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+			try {
+				return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch {
+				// No reader holds the connection, so it is closed here.
+				conn.Dispose();
+				throw;
+			}
 		}
 
 		public static object[] RowQuery(string queryString, string cnnString) {
@@ -282,12 +290,16 @@ namespace SqlProc {
 			// Flushes the last batch. This adds to the caller's list.
 			queries.Add("GO");
 			foreach(string q in queries ) {
-				int l = q.IndexOf("--");
-				string line = l>=0 ? q.Remove(l).Trim() : q.Trim();
+				// A comment begins at "--" outside quotes.
+				string line = Regex.Match(q, @"^(?:[^'-]|'[^']*'?|-(?!-))*").Value.Trim();
 				if( line == "" ) continue;
 				if( line.ToUpper() == "GO" ) {
 					dts.AddRange(TransactionQuery(list, cnnString));
 					list.Clear();
+				}
+				// A line that begins no statement goes on with the statement above it.
+				else if( list.Count > 0 && !Regex.IsMatch(line, @"^(SELECT|INSERT|UPDATE|DELETE|CREATE|DROP|ALTER)\b", RegexOptions.IgnoreCase) ) {
+					list[list.Count - 1] += " " + line;
 				}
 				else {
 					list.Add(line);

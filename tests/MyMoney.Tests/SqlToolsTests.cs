@@ -195,6 +195,10 @@ namespace MyMoney.Tests
             Assert.Equal(new[] { "SELECT N FROM T", "SELECT COUNT(*) AS C FROM T" }, tables.Select(t => t.TableName));
             Assert.Equal(1, tables[0].Rows[0][0]);
             Assert.Equal(2m, tables[1].Rows[0][0]);
+
+            // A statement may run over several lines.
+            var spread = SqlTool.MultiQuery("UPDATE T\r\nSET N = 3\r\nWHERE N = 2\r\nSELECT N\r\nFROM T\r\nORDER BY N DESC", cnn);
+            Assert.Equal(3, spread.Single().Rows[0][0]);
         }
 
         [Fact]
