@@ -153,9 +153,9 @@ namespace MyMoney
             };
 
             // 双击TreeView的表名节点执行查询并显示
-            TreeView treeviw = new TreeView();
-            treeviw.Dock = DockStyle.Fill;
-            treeviw.NodeMouseDoubleClick += (sender, e) => {
+            TreeView treeview = new TreeView();
+            treeview.Dock = DockStyle.Fill;
+            treeview.NodeMouseDoubleClick += (sender, e) => {
                 TreeNode node = e.Node;
                 if (node != null) 
                 {
@@ -170,12 +170,12 @@ namespace MyMoney
             };
 
             // 构建树节点
-            SqlProc.SqlTool.BuildTree(treeviw, cnnString);
+            SqlProc.SqlTool.BuildTree(treeview, cnnString);
 
             // 显示窗体控件
             SplitContainer split = new SplitContainer();
             split.Dock = DockStyle.Fill;
-            split.Panel1.Controls.Add(treeviw);
+            split.Panel1.Controls.Add(treeview);
             split.Panel2.Controls.Add(datagrid);
             form.Controls.Add(split);
             form.Controls.Add(input);
