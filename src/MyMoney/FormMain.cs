@@ -406,19 +406,15 @@ namespace MyMoney
         /// </summary>
         private void CreateQueryMenu(ToolStripMenuItem menu, XElement xe)
         {
-            string name;
-            ToolStripMenuItem tsi;
-            string name2;
-            ToolStripMenuItem tsi2;
             foreach (var i in xe.Elements())
             {
                 if (i.Name == "Query")
                 {
-                    name = i.Attribute("name").Value;
+                    string name = i.Attribute("name").Value;
                     // Line breaks are turned into spaces so that multi-line SQL in the XML runs as
                     // a single statement.
                     string sql = i.Value.Replace("\n", " ").Trim();
-                    tsi = new ToolStripMenuItem(name);
+                    var tsi = new ToolStripMenuItem(name);
                     // sql is declared inside the loop, so each lambda captures its own query
                     // rather than the last one.
                     tsi.Click += (sender, e) => SqlProc.SqlForm.ShowQueryResult(sql, this._ado_cnnString);
@@ -430,10 +426,10 @@ namespace MyMoney
                 }
                 else if (i.Name == "Queries")
                 {
-                    name2 = i.Attribute("name").Value;
-                    tsi2 = new ToolStripMenuItem(name2);
-                    menu.DropDownItems.Add(tsi2);
-                    CreateQueryMenu(tsi2, i);
+                    string name = i.Attribute("name").Value;
+                    var tsi = new ToolStripMenuItem(name);
+                    menu.DropDownItems.Add(tsi);
+                    CreateQueryMenu(tsi, i);
                 }
             }
         }
