@@ -346,10 +346,10 @@ namespace MyMoney
             {
                 // The older file keeps spending and income in separate tables with fewer columns.
                 // Missing fields become empty strings, Quantity is 1 and Price equals Amount.
-                string _cnnString = "Provider=Microsoft.Jet.Oledb.4.0;Data Source=" + ofd.FileName + ";";
+                string cnnString = "Provider=Microsoft.Jet.Oledb.4.0;Data Source=" + ofd.FileName + ";";
                 var r = SqlProc.SqlTool.ReaderQuery(
                     "select * from NormalOutgo",
-                    _cnnString);
+                    cnnString);
                 // Closing each reader also closes its connection to the old file.
                 using (r)
                 while (r.Read())
@@ -372,7 +372,7 @@ namespace MyMoney
                     });
                 r = SqlProc.SqlTool.ReaderQuery(
                     "select * from NormalIncome",
-                    _cnnString);
+                    cnnString);
                 using (r)
                 while (r.Read())
                     _db.NormalIO.InsertOnSubmit(new Normal
