@@ -285,8 +285,8 @@ namespace MyMoney
         {
             // AppendedTime is the only value used to find the stored row again. Two entries with
             // the same timestamp would make First() pick either one.
-            var date = (DateTime)dataGridView_Day[9, curRowIndex].Value;
-            _db.NormalIO.DeleteOnSubmit((from d in _normal where d.AppendedTime == date select d).First());
+            var appendedTime = (DateTime)dataGridView_Day[9, curRowIndex].Value;
+            _db.NormalIO.DeleteOnSubmit((from d in _normal where d.AppendedTime == appendedTime select d).First());
             _db.SubmitChanges();
             RefreshAll();
         }
@@ -294,8 +294,8 @@ namespace MyMoney
         private void button_Modify_Click(object sender, EventArgs e)
         {
             if (calInput_Amount.Value == 0m) return;
-            var date = (DateTime)dataGridView_Day[9, curRowIndex].Value;
-            var t = (from d in _normal where d.AppendedTime == date select d).First();
+            var appendedTime = (DateTime)dataGridView_Day[9, curRowIndex].Value;
+            var t = (from d in _normal where d.AppendedTime == appendedTime select d).First();
             t.Category = comboBox_Category.Text.Trim();
             t.Class = comboBox_Class.Text.Trim();
             t.Item = comboBox_Item.Text.Trim();
