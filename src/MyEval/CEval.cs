@@ -12,14 +12,13 @@ namespace MyEval
 	{
 		public static decimal Eval(string expression)
 		{
-			string input = expression;
 			string pfExp = "";
 			// Each input character is pushed at most once, so the input length bounds the stack.
-			char[] cStack = new char[input.Length];    // Stack for chars
+			char[] cStack = new char[expression.Length];    // Stack for chars
 			int cTop = -1;                             // Top of character stack  
-			for( int i = 0; i < input.Length; i++ )
+			for( int i = 0; i < expression.Length; i++ )
 			{
-				char ch = input[i];
+				char ch = expression[i];
 				switch( ch )
 				{
 					// white space
@@ -178,11 +177,8 @@ namespace MyEval
 				iStack[++cTop] = Convert.ToDecimal( strNum, CultureInfo.InvariantCulture );
 				strNum = "";
 			}
-			{
-				// Empty or blank input leaves the stack empty, so this read throws.
-				decimal iAnswer = iStack[cTop--];
-				return iAnswer;
-			}
+			// Empty or blank input leaves the stack empty, so this read throws.
+			return iStack[cTop];
 		}
 	}
 }
